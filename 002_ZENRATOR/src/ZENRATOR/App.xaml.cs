@@ -1,0 +1,110 @@
+using System;
+using System.Windows;
+using System.Threading;
+using System.Windows.Forms;
+using Messager.Win;
+using ZENRATOR.Model;
+using Pubsub.Net;
+using ZENRATOR.Main.Service;
+using ZENRATOR.Main.ViewModel;
+using ZENRATOR.CommontService;
+using Peter;
+using MessagerCtrl;
+using System.Reflection;
+using System.Diagnostics;
+using ZENRATOR.Interface.SimpleSearch;
+using Main;
+using ZENRATOR.Common.CommonFunction;
+using System.IO;
+using ZENRATOR.Main;
+
+namespace ZENRATOR
+{
+    /// <summary>
+    /// Interaction logic for App.xaml
+    /// </summary>
+    public partial class App : System.Windows.Application
+    {
+        System.Threading.Mutex mutex = null;
+
+        public App()
+        {
+            this.Startup += new StartupEventHandler(App_Startup);
+
+           // 程序唯一性实现
+            bool ret=false;
+            // ret is false when another process already holds the named mutex. The field keeps the
+            // mutex alive for the life of the app.
+            mutex = new Mutex(true, "WpfMuerterrrterterttex",out ret);
+
+            if(!ret)
+            { // 已有一个程序存在
+                var win = new ZenratorMain.MutexWindow();
+                // Blocks until the notice closes itself.
+                win.ShowDialog();
+
+                // Exits before the StartupUri main window is created.
+                System.Environment.Exit(0);
+            }
+
+
+        }
+
+        void App_Startup(object sender, StartupEventArgs e)
+        {
+
+        }
+
+        protected override void OnStartup(StartupEventArgs e)
+        {
+            // 是否是调试状态程序,需要特殊处理
+            base.OnStartup(e);
+
+            string file = this.GetType().Assembly.Location;
+
+            // Debug mode is on under a debugger or when a marker file "App.exe.debug" exists
+            // beside "App.exe".
+            if (System.Diagnostics.Debugger.IsAttached || 
+                File.Exists(String.Format("{0}.debug", file )) )
+            {
+                Platform.IsDebug = true;             
+            }
+            else
+            {
+                Platform.IsDebug = false;
+                // In debug mode no handler is attached, so errors surface as usual.
+                System.Windows.Application.Current.DispatcherUnhandledException += new System.Windows.Threading.DispatcherUnhandledExceptionEventHandler(Current_DispatcherUnhandledException);
+            }
+
+            return;
+
+
+        }
+
+        void Current_DispatcherUnhandledException(object sender, System.Windows.Threading.DispatcherUnhandledExceptionEventArgs e)
+        {
+            // Marking it handled keeps the application running after the error.
+            e.Handled = true;
+            ExceptionFeedback(e.Exception);                        
+        }
+
+
+        void ExceptionFeedback(Exception exception)
+        {
+
+            BugFeedbackForm fb = new BugFeedbackForm();
+            fb.Exception = exception;
+            // TopMost keeps the form above the WPF windows.
+            fb.TopMost = true;
+            fb.OnSendFeedback += new BugFeedbackForm.SendFeedbackEvent(fb_OnSendFeedback);
+                  
+            fb.ShowDialog();
+        }
+
+        void fb_OnSendFeedback(object sender , Exception exception, Tracker tracker)
+        {
+
+        }
+
+    }
+}
