@@ -5,6 +5,7 @@ using System.Runtime.CompilerServices;
 
 namespace ALRITRA.Common.Serialization
 {
+    [System.Serializable]
     public class BinarySerialization
     {
         #region 
