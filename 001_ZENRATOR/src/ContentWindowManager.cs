@@ -1,0 +1,9 @@
+namespace ZENRATOR
+{
+    /// <summary>
+    /// 内容窗口管理器
+    /// </summary>
+    public class ContentWindowManager
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+using ZENRATOR.Interface;
+
+namespace ZENRATOR.EventHandlers
+{
+    public class PlatfromEventHandler
+    {
+        /// <summary>
+        /// 快速搜索：处理者把找到的提示加入 returnList
+        /// </summary>
+        public delegate void QuikeSearchHandler(string keyword, ref IList<ISearchHintData> returnList);
+    }
+}

@@ -1,0 +1,9 @@
+using ZENRATOR.Model;
+
+namespace ZENRATOR.EventHandlers
+{
+    public class SettingEventHandler
+    {
+        public delegate void UserSettingChangedHandler(IMember currentMember);
+    }
+}

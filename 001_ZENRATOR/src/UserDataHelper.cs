@@ -1,0 +1,9 @@
+namespace ZENRATOR
+{
+    /// <summary>
+    /// 用户数据读取工具，由 PlatfromContext.GetUserDataHelper 创建
+    /// </summary>
+    public class UserDataHelper
+    {
+    }
+}
