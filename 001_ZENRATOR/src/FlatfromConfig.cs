@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Configuration;
 
 namespace ZENRATOR
@@ -7,6 +8,8 @@ namespace ZENRATOR
     /// </summary>
     public class FlatfromConfig
     {
+        private const string CONTENT_PAGE_PREFIX = "ContentPage:";
+
         private static FlatfromConfig current;
         public static FlatfromConfig Current
         {
@@ -25,9 +28,43 @@ namespace ZENRATOR
         /// </summary>
         public string Name { get; set; }
 
+        /// <summary>
+        /// 会员登录与数据同步服务器的地址，以 / 结尾（ServerUrl）
+        /// </summary>
+        public string ServerUrl { get; set; }
+
+        /// <summary>
+        /// ver.html 所在的升级地址，以 / 结尾（UpdateUrl）
+        /// </summary>
+        public string UpdateUrl { get; set; }
+
+        /// <summary>
+        /// 本地版本（Version）
+        /// </summary>
+        public decimal Version { get; set; }
+
+        /// <summary>
+        /// 内容窗口的网页：键为“ContentPage:标题”，值为地址
+        /// </summary>
+        public IList<KeyValuePair<string, string>> ContentPages { get; set; }
+
         public FlatfromConfig()
         {
             Name = ConfigurationManager.AppSettings["PlatformName"];
+            ServerUrl = ConfigurationManager.AppSettings["ServerUrl"];
+            UpdateUrl = ConfigurationManager.AppSettings["UpdateUrl"];
+            decimal version;
+            decimal.TryParse(ConfigurationManager.AppSettings["Version"], System.Globalization.NumberStyles.Number,
+                System.Globalization.CultureInfo.InvariantCulture, out version);
+            Version = version;
+            ContentPages = new List<KeyValuePair<string, string>>();
+            foreach (string key in ConfigurationManager.AppSettings.AllKeys)
+            {
+                if (key.StartsWith(CONTENT_PAGE_PREFIX))
+                {
+                    ContentPages.Add(new KeyValuePair<string, string>(key.Substring(CONTENT_PAGE_PREFIX.Length), ConfigurationManager.AppSettings[key]));
+                }
+            }
         }
     }
 }

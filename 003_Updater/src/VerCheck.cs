@@ -98,7 +98,7 @@ namespace Updater
 
 
             string temp = JsonHelper.SerializeObject(svrCfg);
-            string path = string.Format("{0}\\ver.txt",UpdatePath);
+            string path = string.Format("{0}\\ver.txt", AppDomain.CurrentDomain.BaseDirectory);
 
             File.WriteAllText(path, temp, Encoding.UTF8);
         }

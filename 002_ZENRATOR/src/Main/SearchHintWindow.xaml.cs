@@ -6,7 +6,6 @@ using System.Windows.Input;
 using ZENRATOR.Interface;
 using ZENRATOR.Model;
 using ZENRATOR.Skin;
-using Peter;
 using System.Windows.Interop;
 
 
