@@ -1,11 +1,9 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Controls.WpCtrl;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using KnowledgeBase.Model;
-using ALRITRA.Common.Wpf;
 
 namespace KnowledgeBase
 {

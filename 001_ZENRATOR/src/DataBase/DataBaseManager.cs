@@ -108,7 +108,7 @@ namespace ZENRATOR.DataBase
         /// <summary>
         /// 读出各行，按列名填入 T 的同名属性
         /// </summary>
-        public IList<T> Query<T>(string sql, ContentValue parameters) where T : new()
+        public List<T> Query<T>(string sql, ContentValue parameters) where T : new()
         {
             List<T> list = new List<T>();
             foreach (Dictionary<string, object> row in Query(sql, parameters))

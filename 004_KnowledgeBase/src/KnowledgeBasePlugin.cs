@@ -1,0 +1,57 @@
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using KnowledgeBase.Model;
+using ZENRATOR;
+using ZENRATOR.Interface;
+
+namespace KnowledgeBase
+{
+    /// <summary>
+    /// 知识库插件：会员确定后打开会员的知识库，在主窗口放知识视图，在托盘菜单放知识库窗口，回答快速搜索
+    /// </summary>
+    public class KnowledgeBasePlugin : Plugin
+    {
+        private ExtendContainer container;
+
+        public override bool Load(ExtendContainer container)
+        {
+            this.Name = "知识库";
+            this.container = container;
+            container.OnPloatfromStartCompleted += new PlatfromContext.PloatfromStartedHandler(container_OnPloatfromStartCompleted);
+            return true;
+        }
+
+        private void container_OnPloatfromStartCompleted(object sender)
+        {
+            DataHelper.DataBase = container.DataHelper;
+            DataHelper.MemberId = container.CurrentMember == null ? 0 : container.CurrentMember.Id;
+            DataHelper.CreateTable();
+            DataHelper.CreateDefaultData();
+
+            new MainWindowExtendContainer(container).AddExtendItems(new KnowledgeView());
+
+            MenuItem menuItem = new MenuItem();
+            menuItem.Header = "知识库";
+            menuItem.Click += new RoutedEventHandler(menuItem_Click);
+            container.TrayMenuItems.Add(menuItem);
+
+            container.OnQuikeSearch += new ZENRATOR.EventHandlers.PlatfromEventHandler.QuikeSearchHandler(container_OnQuikeSearch);
+        }
+
+        private void menuItem_Click(object sender, RoutedEventArgs e)
+        {
+            KnowledgeBaseWindow win = WindowHelper.GetKnowledgeBaseWinodw();
+            win.Show();
+            win.Activate();
+        }
+
+        private void container_OnQuikeSearch(string keyword, ref IList<ISearchHintData> returnList)
+        {
+            foreach (Knowledge knowledge in DataHelper.SearchKnow(keyword))
+            {
+                returnList.Add(knowledge);
+            }
+        }
+    }
+}
