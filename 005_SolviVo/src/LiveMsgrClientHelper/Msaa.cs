@@ -17,6 +17,30 @@ namespace LiveMsgrClientHelper
             /// 客户区 -4
             /// </summary>
             public const int OBJID_CLIENT = -4;
+
+            /// <summary>
+            /// 对象 ID
+            /// </summary>
+            public enum ObjId
+            {
+                OBJID_CLIENT = -4
+            }
+
+            /// <summary>
+            /// 可访问对象的状态
+            /// </summary>
+            public enum AccessibleStates
+            {
+                STATE_SYSTEM_FOCUSABLE = 0x100000
+            }
+
+            /// <summary>
+            /// 可访问对象的角色
+            /// </summary>
+            public enum AccessibleRoles
+            {
+                ROLE_SYSTEM_CLIENT = 0xA
+            }
             /// <summary>
             /// 通过窗口句柄，指定的访问对象的ID和接口的标识符得到对象的接口指针
             /// </summary>

@@ -9,7 +9,6 @@ namespace SolviVo
     using System.Windows.Interop;
     using Accessibility;
     using ALRITRA.Common.Win;
-    using ZENRATOR.Config;
     using ZENRATOR.EventHandlers;
     using ZENRATOR.Interface;
 
