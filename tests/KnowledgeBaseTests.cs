@@ -7,9 +7,9 @@ using Xunit;
 namespace ZENRATOR.Tests
 {
     /// <summary>
-    /// KnowledgeBase.DataHelper is static: its tests share one collection so they never run at once.
+    /// KnowledgeBase.DataHelper, FlatfromConfig.Current and Platform.AppDataFolder are static: the tests that set them share one collection, so they never run at once.
     /// </summary>
-    [Collection("KnowledgeBase.DataHelper")]
+    [Collection("Static state")]
     public class KnowledgeBaseTests
     {
         public KnowledgeBaseTests()

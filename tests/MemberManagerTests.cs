@@ -6,10 +6,7 @@ using Xunit;
 
 namespace ZENRATOR.Tests
 {
-    /// <summary>
-    /// FlatfromConfig.Current.ServerUrl is shared: the tests that set it share one collection.
-    /// </summary>
-    [Collection("ServerUrl")]
+    [Collection("Static state")]
     public class MemberManagerTests
     {
         private static Result Login(string account, string password)

@@ -28,6 +28,11 @@ namespace KnowledgeBase
         /// </summary>
         public static int MemberId { get; set; }
 
+        /// <summary>
+        /// 平台的同步管理器
+        /// </summary>
+        public static SyncDataManager SyncDataMgr { get; set; }
+
         #region 表
 
         public static void CreateTable()
@@ -250,11 +255,11 @@ namespace KnowledgeBase
         #region 同步
 
         /// <summary>
-        /// 同步分类和知识，完成后（可能在其他线程）调用 callback
+        /// 同步当前会员的分类和知识，完成后在工作线程上调用 callback
         /// </summary>
         public static void SyncData(Action<SyncAction> callback)
         {
-            callback(SyncAction.Failed);
+            SyncDataMgr.SyncData(DataBase, MemberId, new string[] { TABLE_CATALOG, TABLE_KNOWLEDGE }, callback);
         }
 
         #endregion

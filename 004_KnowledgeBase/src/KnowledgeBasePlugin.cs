@@ -26,6 +26,7 @@ namespace KnowledgeBase
         {
             DataHelper.DataBase = container.DataHelper;
             DataHelper.MemberId = container.CurrentMember == null ? 0 : container.CurrentMember.Id;
+            DataHelper.SyncDataMgr = container.SyncDataMgr;
             DataHelper.CreateTable();
             DataHelper.CreateDefaultData();
 
