@@ -1,7 +1,4 @@
 using System;
-using System.IO;
-using System.Net;
-using System.Text;
 using System.Threading;
 using System.Windows;
 using ALRITRA.Common.Serialization;
@@ -76,21 +73,8 @@ namespace MemberManager
             Result result = new Result();
             try
             {
-                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(FlatfromConfig.Current.ServerUrl + path);
-                request.Method = "POST";
-                request.ContentType = "application/x-www-form-urlencoded";
-                request.CookieContainer = WebContext.CurrentContext.CurrentCookieContainer;
-                byte[] bytes = Encoding.UTF8.GetBytes(form);
-                using (Stream stream = request.GetRequestStream())
-                {
-                    stream.Write(bytes, 0, bytes.Length);
-                }
-                JObject reply;
-                using (WebResponse response = request.GetResponse())
-                using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
-                {
-                    reply = (JObject)JsonHelper.DeserializeObject(reader.ReadToEnd());
-                }
+                JObject reply = (JObject)JsonHelper.DeserializeObject(WebContext.CurrentContext.Send(
+                    FlatfromConfig.Current.ServerUrl + path, "POST", "application/x-www-form-urlencoded", form));
                 result.Succeed = (bool)reply["Succeed"];
                 result.Message = JsonHelper.GetString(reply, "Message", "");
                 if (result.Succeed)

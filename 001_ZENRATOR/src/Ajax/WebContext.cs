@@ -4,6 +4,8 @@ using System.Net;
 using System.Web;
 using Newtonsoft.Json.Linq;
 using System.Collections;
+using System.IO;
+using System.Text;
 using ALRITRA.Common.Serialization;
 using ZENRATOR.Model;
 
@@ -82,6 +84,32 @@ namespace ZENRATOR.Ajax
                 return AppDomain.CurrentDomain.BaseDirectory;
             }
         }
+        /// <summary>
+        /// Sends one request with this context's cookies and gives the reply's text (UTF-8).
+        /// body is sent with contentType when it is not null. Throws when the server can't be
+        /// reached or answers with an error.
+        /// </summary>
+        public string Send(string url, string method, string contentType, string body)
+        {
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
+            request.Method = method;
+            request.CookieContainer = CurrentCookieContainer;
+            if (body != null)
+            {
+                request.ContentType = contentType;
+                byte[] bytes = Encoding.UTF8.GetBytes(body);
+                using (Stream stream = request.GetRequestStream())
+                {
+                    stream.Write(bytes, 0, bytes.Length);
+                }
+            }
+            using (WebResponse response = request.GetResponse())
+            using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+            {
+                return reader.ReadToEnd();
+            }
+        }
+
         public WebContext()
         {
 

@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Text;
 using System.Threading;
 using ALRITRA.Common.Serialization;
 using Newtonsoft.Json.Linq;
@@ -40,11 +37,11 @@ namespace ZENRATOR.DataBase
                     string url = string.Format("{0}sync/{1}?member={2}", FlatfromConfig.Current.ServerUrl, tableName, memberId);
                     if (rows.Count > 0)
                     {
-                        Request(url, "POST", JsonHelper.SerializeObject(rows));
+                        WebContext.CurrentContext.Send(url, "POST", "application/json;charset=utf-8", JsonHelper.SerializeObject(rows));
                         action |= SyncAction.Upload;
                         continue;
                     }
-                    foreach (JObject row in (JArray)JsonHelper.DeserializeObject(Request(url, "GET", null)))
+                    foreach (JObject row in (JArray)JsonHelper.DeserializeObject(WebContext.CurrentContext.Send(url, "GET", null, null)))
                     {
                         ContentValue values = new ContentValue();
                         foreach (KeyValuePair<string, JToken> column in row)
@@ -60,27 +57,6 @@ namespace ZENRATOR.DataBase
             catch (Exception)
             {
                 return SyncAction.Failed;
-            }
-        }
-
-        private static string Request(string url, string method, string body)
-        {
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
-            request.Method = method;
-            request.CookieContainer = WebContext.CurrentContext.CurrentCookieContainer;
-            if (body != null)
-            {
-                request.ContentType = "application/json;charset=utf-8";
-                byte[] bytes = Encoding.UTF8.GetBytes(body);
-                using (Stream stream = request.GetRequestStream())
-                {
-                    stream.Write(bytes, 0, bytes.Length);
-                }
-            }
-            using (WebResponse response = request.GetResponse())
-            using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
-            {
-                return reader.ReadToEnd();
             }
         }
     }
