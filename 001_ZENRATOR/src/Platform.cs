@@ -111,7 +111,14 @@ namespace ZENRATOR
                 Type[] types;
                 try
                 {
-                    types = Assembly.LoadFrom(file).GetTypes();
+                    Assembly assembly = Assembly.LoadFrom(file);
+                    // Only an assembly built against this platform can hold a plug-in; the
+                    // libraries beside the exe are left unread.
+                    if (!Array.Exists(assembly.GetReferencedAssemblies(), name => name.Name == typeof(IPlugin).Assembly.GetName().Name))
+                    {
+                        continue;
+                    }
+                    types = assembly.GetTypes();
                 }
                 catch (Exception)
                 {
