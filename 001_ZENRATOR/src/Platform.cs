@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -171,6 +172,7 @@ namespace ZENRATOR
             foreach (IClientHelper client in Context.Clients)
             {
                 client.OnChatWindowForeground += client_OnChatWindowForeground;
+                client.OnChatWindowUnForeground += client_OnChatWindowUnForeground;
                 client.Start();
             }
 
@@ -190,6 +192,16 @@ namespace ZENRATOR
             {
                 Context.CurrentClientHelper = client;
             }
+        }
+
+        /// <summary>
+        /// 前台换成本程序自己的窗口（搜索框、知识面板的粘贴、发送）时保留聊天窗口，否则放开
+        /// </summary>
+        private void client_OnChatWindowUnForeground(object sender, WindowInfo winInfo, IntPtr hwnd, out bool isClosed)
+        {
+            uint processId;
+            Win32.GetWindowThreadProcessId(hwnd, out processId);
+            isClosed = processId == (uint)Process.GetCurrentProcess().Id;
         }
 
         /// <summary>

@@ -18,7 +18,7 @@ namespace ALRITRA.Common.Win
             public int Bottom;
         }
 
-        private const int GWL_STYLE = -16;
+        private const int GWL_EXSTYLE = -20;
 
         [DllImport("user32.dll", CharSet = CharSet.Auto)]
         public static extern IntPtr FindWindowEx(IntPtr parent, IntPtr childAfter, string className, string title);
@@ -59,6 +59,9 @@ namespace ALRITRA.Common.Win
         [DllImport("user32.dll")]
         private static extern bool GetWindowRect(IntPtr hwnd, out RECT rect);
 
+        [DllImport("user32.dll")]
+        public static extern uint GetWindowThreadProcessId(IntPtr hwnd, out uint processId);
+
         /// <summary>
         /// 在 parent 之下任意层级查找窗口：先找直接子窗口，再逐个子窗口向下找
         /// </summary>
@@ -82,9 +85,12 @@ namespace ALRITRA.Common.Win
             return IntPtr.Zero;
         }
 
+        /// <summary>
+        /// 窗口的扩展样式（WS_EX_*）
+        /// </summary>
         public static uint GetWindowStyle(IntPtr hwnd)
         {
-            return (uint)GetWindowLong(hwnd, GWL_STYLE);
+            return (uint)GetWindowLong(hwnd, GWL_EXSTYLE);
         }
 
         public static string GetWindowClass(IntPtr hwnd)
