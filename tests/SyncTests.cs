@@ -11,13 +11,16 @@ namespace ZENRATOR.Tests
     [Collection("Static state")]
     public class SyncTests
     {
-        private static DataBaseManager NewDataBase()
+        /// <summary>
+        /// A member's database as the plug-in's start makes it.
+        /// </summary>
+        private static void NewDataBase()
         {
             DataHelper.DataBase = new DataBaseManager(TempFolder.Create(), "zenrator.db");
             DataHelper.MemberId = 3;
             DataHelper.SyncDataMgr = new SyncDataManager();
             DataHelper.CreateTable();
-            return DataHelper.DataBase;
+            DataHelper.CreateDefaultData();
         }
 
         private static SyncAction Sync()
@@ -30,25 +33,39 @@ namespace ZENRATOR.Tests
         }
 
         [Fact]
-        public void RowsGoUpFromOneDataBaseAndDownIntoAnEmptyOne()
+        public void ANewMachineGetsTheCatalogsAndKnowledgeThatWentUp()
         {
             FlatfromConfig.Current.ServerUrl = StandIn.Start();
             NewDataBase();
-            DataHelper.CreateDefaultData();
-            Knowledge knowledge = DataHelper.CreateKnowledge(DataHelper.DefaultCatalog.Id, "你好", "您好！");
+            KnowledgeCatalog catalog = DataHelper.CreateUserKnowledgeCatalog();
+            catalog.Name = "售后";
+            DataHelper.SaveCatalog(catalog);
+            Knowledge knowledge = DataHelper.CreateKnowledge(catalog.Id, "你好", "您好！");
             knowledge.QuikeFlag = 1;
             DataHelper.SaveKnowledge(knowledge);
-
             Assert.Equal(SyncAction.Upload, Sync());
 
+            for (int machine = 0; machine < 2; machine++)
+            {
+                NewDataBase();
+                Assert.Equal(SyncAction.Download, Sync());
+                Assert.Equal(new[] { "默认分类", "售后" }, DataHelper.GetCatalogList().Select(c => c.Name));
+                Assert.Equal(catalog.Id, DataHelper.GetCatalogList()[1].Id);
+                Knowledge back = Assert.Single(DataHelper.GetKnowledgeByCatalogId(catalog.Id));
+                Assert.Equal(knowledge.Id, back.Id);
+                Assert.Equal("您好！", back.Content);
+                Assert.Equal(knowledge.WriteTime, back.WriteTime);
+                Assert.Equal("nh", DataHelper.GetQuikeKnowledgeList().Single().TitlePinYinFirst);
+            }
+        }
+
+        [Fact]
+        public void TheFirstSyncSendsTheDefaultCatalogUpAndKeepsIt()
+        {
+            FlatfromConfig.Current.ServerUrl = StandIn.Start();
             NewDataBase();
-            Assert.Equal(SyncAction.Download, Sync());
+            Assert.Equal(SyncAction.Upload, Sync());
             Assert.Equal("默认分类", DataHelper.DefaultCatalog.Name);
-            Knowledge back = Assert.Single(DataHelper.GetKnowledgeByCatalogId(DataHelper.DefaultCatalog.Id));
-            Assert.Equal(knowledge.Id, back.Id);
-            Assert.Equal("您好！", back.Content);
-            Assert.Equal(knowledge.WriteTime, back.WriteTime);
-            Assert.Equal("nh", DataHelper.GetQuikeKnowledgeList().Single().TitlePinYinFirst);
         }
 
         [Fact]
@@ -56,7 +73,6 @@ namespace ZENRATOR.Tests
         {
             FlatfromConfig.Current.ServerUrl = string.Format("http://127.0.0.1:{0}/", StandIn.FreePort());
             NewDataBase();
-            DataHelper.CreateDefaultData();
             Assert.Equal(SyncAction.Failed, Sync());
         }
     }

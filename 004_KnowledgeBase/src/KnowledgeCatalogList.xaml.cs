@@ -55,11 +55,6 @@ namespace KnowledgeBase
 
         private void btnRefresh_Click(object sender, RoutedEventArgs e)
         {
-            // Subscribers reload before the sync starts, so they show data from before the sync.
-            if (OnRefreshed != null)
-            {
-                OnRefreshed(this);
-            }
             // Disabled so the user cannot start a second sync while one is running; it is enabled
             // again only in the completion callback.
             this.btnRefresh.IsEnabled = false;
@@ -75,6 +70,12 @@ namespace KnowledgeBase
         private void setBtnRefreshStatus()
         {
             this.btnRefresh.IsEnabled = true;
+            // The list and the subscribers reload after the sync, so they show what it brought.
+            ReLoadDataMethod();
+            if (OnRefreshed != null)
+            {
+                OnRefreshed(this);
+            }
         }
 
         public void ReLoadData()

@@ -3,7 +3,7 @@ using System;
 namespace ZENRATOR.Model
 {
     /// <summary>
-    /// 同步结果：数据的去向（各表可不同），或同步失败
+    /// 同步结果：数据的去向，或同步失败
     /// </summary>
     [Flags]
     public enum SyncAction
