@@ -41,6 +41,8 @@ namespace ZENRATOR.Tests
             KnowledgeCatalog catalog = NewCatalog("售后");
             Assert.NotEqual(0, catalog.Id);
             Assert.Equal(new[] { "默认分类", "售后" }, DataHelper.GetCatalogList().Select(c => c.Name));
+            // The default catalog can be neither edited nor deleted.
+            Assert.Equal(new[] { 1, 0 }, DataHelper.GetCatalogList().Select(c => c.IsLocked));
             DataHelper.CreateDefaultData();
             Assert.Equal(2, DataHelper.GetCatalogList().Count);
         }

@@ -92,6 +92,7 @@ namespace KnowledgeBase
             KnowledgeCatalog catalog = CreateUserKnowledgeCatalog();
             catalog.Name = "默认分类";
             catalog.Key = DEFAULT_CATALOG_KEY;
+            catalog.IsLocked = 1;
             SaveCatalog(catalog);
         }
 

@@ -192,9 +192,7 @@ namespace KnowledgeBase
 
         private void RemoveCurrentKnowledgeData(Knowledge knowledge)
         {
-            // Assumes the loaded data implements IList; search results are set only as the
-            // DataContext and are not stored in currentKnowledgeDatas, so this acts on the last
-            // catalog, quick or recycle list.
+            // Assumes the loaded data (a catalog, quick, recycle or search list) implements IList.
             IList l = currentKnowledgeDatas as IList;
             l.Remove(knowledge);
 
@@ -301,6 +299,7 @@ namespace KnowledgeBase
                 }
                 else
                 {
+                    cfg.Catalog = CurrentCatalog;
                     ViewByCatalog(cfg);
                     return;
                 }
@@ -317,9 +316,7 @@ namespace KnowledgeBase
             {
                 lst = DataHelper.SearchKnow(cfg.SearchKeyword);
             }
-            // Results are set only as the DataContext, so currentKnowledgeDatas still holds the
-            // previous catalog's list.
-            listBox1.DataContext = lst;
+            this.CurrentKnowledgeDatas = lst;
         }
 
         private void ViewByCatalog(KnowledgeViewDataConfig cfg)
