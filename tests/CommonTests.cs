@@ -1,9 +1,12 @@
 using System;
 using System.Collections;
+using System.Globalization;
+using System.Threading;
 using ALRITRA.Common.Net;
 using ALRITRA.Common.Security;
 using ALRITRA.Common.Serialization;
 using ALRITRA.Common.Unit;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace ZENRATOR.Tests
@@ -66,6 +69,21 @@ namespace ZENRATOR.Tests
             Assert.Equal("zhi shi ku A", ChineseToPinYin.ToPinYin("知识库A"));
             Assert.Equal("zskA", ChineseToPinYin.ToPinYinFirst("知识库A"));
             Assert.Equal("kuai jie hui fu", ChineseToPinYin.ToPinYin("快捷回复"));
+        }
+
+        [Fact]
+        public void GetDecimalReadsVerUnderACommaDecimalCulture()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(1.1m, JsonHelper.GetDecimal((JObject)JsonHelper.DeserializeObject("{\"Ver\":1.1}"), "Ver", 0));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
     }
 }

@@ -59,7 +59,9 @@ namespace MemberManager
         }
         private void MemberLoginWindow_Loaded(object sender, RoutedEventArgs e)
         {
-            Init();
+            // An auto-login ran Init in Show; shown after it failed, the window waits for the user.
+            if (isAutoLogin == false)
+                Init();
         }
 
         //加载登录账户的历史信息

@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 using ZENRATOR.EventHandlers;
 using ZENRATOR.Interface;
@@ -26,12 +27,13 @@ namespace MemberManager
         public event SettingEventHandler.UserSettingChangedHandler OnUserSettingChanged;
 
         /// <summary>
-        /// 打开登录窗口；有保存的自动登录帐号时不显示窗口而直接登录
+        /// 打开登录窗口；有保存的自动登录帐号时不显示窗口而直接登录，登录失败时再显示窗口
         /// </summary>
         public Window OpenLoginWindow()
         {
             MemberLoginWindow window = new MemberLoginWindow();
             window.OnLogined += new MemberEventHandler.MemberLoginedHandler(window_OnLogined);
+            window.OnLoginFailded += new MemberEventHandler.MemberLoginFaildedHandler(window_OnLoginFailded);
             window.Show();
             return window;
         }
@@ -58,6 +60,15 @@ namespace MemberManager
             {
                 OnLogined(member);
             }
+        }
+
+        /// <summary>
+        /// 登录失败（在登录的工作线程上）时显示登录窗口，让会员手动登录：Window.Show，而非自动登录时隐藏窗口的 Show
+        /// </summary>
+        private void window_OnLoginFailded(object sender, string account)
+        {
+            Window window = (Window)sender;
+            window.Dispatcher.BeginInvoke(new Action(window.Show));
         }
 
         private void window_OnMemberRegisterSucceed(IMember member)

@@ -40,7 +40,7 @@ namespace ALRITRA.Common.Serialization
         public static decimal GetDecimal(JObject obj, string key, decimal defaultValue)
         {
             decimal value;
-            if (ContainsKey(obj, key) && decimal.TryParse(obj[key].ToString(), System.Globalization.NumberStyles.Number,
+            if (ContainsKey(obj, key) && decimal.TryParse(Convert.ToString(obj[key], System.Globalization.CultureInfo.InvariantCulture), System.Globalization.NumberStyles.Number,
                 System.Globalization.CultureInfo.InvariantCulture, out value))
             {
                 return value;
