@@ -70,6 +70,9 @@ namespace KnowledgeBase
 
         private void LoadKnowledgeList()
         {
+            // The window opens on the first catalog, the quick replies. It has no Id, so it is
+            // selected by position; listBox1_SelectionChanged then loads its entries.
+            listBoxCatalog.SelectedIndex = 0;
         }
 
 
