@@ -1,7 +1,7 @@
 // STAND-IN: the sign-in, sync and update servers are services this project can't have. This is a
 // plain stand-in for them, run on this machine only: it registers accounts and logs them in
-// against the MD5 password it holds, keeps the last rows synced per member and table, and serves
-// a ver.html file. Everything is held in memory.
+// against the MD5 password it holds, keeps the last rows synced per member and table, serves
+// a ver.html file and prints the crash feedback it is sent. Everything is held in memory.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -90,6 +90,11 @@ namespace ServerStandIn
                 else if (path == "/member/login")
                 {
                     reply = Login(HttpUtility.ParseQueryString(body)).ToString();
+                }
+                else if (path == "/feedback")
+                {
+                    Console.WriteLine(body);
+                    reply = "{\"Succeed\":true}";
                 }
                 else if (path.StartsWith("/sync/"))
                 {

@@ -8,6 +8,8 @@ using System.Diagnostics;
 using Main;
 using System.IO;
 using ZENRATOR.Main;
+using ZENRATOR.Ajax;
+using ALRITRA.Common.Serialization;
 
 namespace ZENRATOR
 {
@@ -94,7 +96,17 @@ namespace ZENRATOR
 
         void fb_OnSendFeedback(object sender , Exception exception, Tracker tracker)
         {
-
+            // This runs inside the error handler, so a failed send is told to the user and
+            // raises no new error.
+            try
+            {
+                WebContext.CurrentContext.Send(FlatfromConfig.Current.ServerUrl + "feedback", "POST", "application/json;charset=utf-8",
+                    JsonHelper.SerializeObject(new { Exception = exception.ToString(), Tracker = tracker }));
+            }
+            catch (Exception ex)
+            {
+                System.Windows.MessageBox.Show("反馈发送失败：" + ex.Message);
+            }
         }
 
     }

@@ -51,7 +51,7 @@ namespace ZENRATOR.Main
         {
             if (OnSendFeedback != null)
             {
-                OnSendFeedback(this, exception, new Tracker());
+                OnSendFeedback(this, exception, new Tracker { Version = FlatfromConfig.Current.Version, Time = DateTime.Now });
             }
             Close();
         }
@@ -62,5 +62,14 @@ namespace ZENRATOR.Main
     /// </summary>
     public class Tracker
     {
+        /// <summary>
+        /// 程序版本
+        /// </summary>
+        public decimal Version { get; set; }
+
+        /// <summary>
+        /// 发送反馈的时间
+        /// </summary>
+        public DateTime Time { get; set; }
     }
 }
