@@ -270,7 +270,9 @@ namespace MemberManager
         #region 忘记密码
         private void lableBtnForgetPwd_Click(object sender, MouseButtonEventArgs e)
         {
-            
+            // 找回密码由登录服务器处理，在默认浏览器中打开它的页面
+            System.Diagnostics.Process.Start(FlatfromConfig.Current.ServerUrl + "member/forgetpwd?account="
+                + Uri.EscapeDataString(comboBoxAccount.Text));
         }
         #endregion
     }

@@ -1,7 +1,8 @@
 // STAND-IN: the sign-in, sync and update servers are services this project can't have. This is a
 // plain stand-in for them, run on this machine only: it registers accounts and logs them in
 // against the MD5 password it holds, keeps the last rows synced per member and table, serves
-// a ver.html file and prints the crash feedback it is sent. Everything is held in memory.
+// a ver.html file, shows a password page that resets nothing and prints the crash feedback it is
+// sent. Everything is held in memory.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -91,6 +92,10 @@ namespace ServerStandIn
                 {
                     reply = Login(HttpUtility.ParseQueryString(body)).ToString();
                 }
+                else if (path == "/member/forgetpwd")
+                {
+                    reply = ForgetPassword(context.Request.QueryString["account"] ?? "");
+                }
                 else if (path == "/feedback")
                 {
                     Console.WriteLine(body);
@@ -150,6 +155,17 @@ namespace ServerStandIn
                 return Failed("密码错误");
             }
             return Succeed(account, item);
+        }
+
+        /// <summary>
+        /// The password page: it names the account and whether the stand-in holds it, and
+        /// resets nothing.
+        /// </summary>
+        private string ForgetPassword(string account)
+        {
+            return string.Format("<html><body><p>ServerStandIn: the stand-in's password page. It resets nothing.</p>"
+                + "<p>Account: {0}. {1}</p></body></html>", HttpUtility.HtmlEncode(account),
+                accounts.ContainsKey(account) ? "The stand-in holds this account." : "The stand-in holds no such account.");
         }
 
         private static JObject Succeed(string account, Account item)
