@@ -137,6 +137,8 @@ namespace ZENRATOR
             {
                 onMenuItemClick(this, (MenuItem)sender, ((MenuItem)sender).CommandParameter, this.ClickData);
             }
+            // Click bubbles; handled here so the parent item's handler does not take it again.
+            e.Handled = true;
         }
 
         /// <summary>

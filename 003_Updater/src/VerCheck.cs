@@ -114,13 +114,16 @@ namespace Updater
 
                 Req.Method = "GET";
                 Req.ContentType = "text/html;charset=utf-8";
-                HttpWebResponse Response = (HttpWebResponse)Req.GetResponse();
-                Stream stream = Response.GetResponseStream();//获取响应的字符串流 
-                StreamReader sr = new StreamReader(stream, Encoding.GetEncoding("utf-8")); //创建StreamReader对象
-                string Rows = sr.ReadToEnd();//从头读到尾
-                result = Rows;
+                // Disposed on every path, so a failed read also releases the connection.
+                using (HttpWebResponse Response = (HttpWebResponse)Req.GetResponse())
+                {
+                    Stream stream = Response.GetResponseStream();//获取响应的字符串流 
+                    StreamReader sr = new StreamReader(stream, Encoding.GetEncoding("utf-8")); //创建StreamReader对象
+                    string Rows = sr.ReadToEnd();//从头读到尾
+                    result = Rows;
 
-                sr.Close();
+                    sr.Close();
+                }
 
                 return true;
             }

@@ -59,9 +59,7 @@ namespace MemberManager
         }
         private void MemberLoginWindow_Loaded(object sender, RoutedEventArgs e)
         {
-            // An auto-login ran Init in Show; shown after it failed, the window waits for the user.
-            if (isAutoLogin == false)
-                Init();
+            Init();
         }
 
         //加载登录账户的历史信息
@@ -69,6 +67,8 @@ namespace MemberManager
         {
             this.Title = string.Format("{0}登录", FlatfromConfig.Current.Name);
             _accountDefaultText = "请输入您的帐号";
+            // 自动登录失败后窗口显示时会再次 Init，先取下以免一次回车登录两次
+            textBoxPassword.KeyDown -= new KeyEventHandler(textBoxPassword_KeyDown);
             textBoxPassword.KeyDown += new KeyEventHandler(textBoxPassword_KeyDown);
 
             if (loginAccounts != null && loginAccounts.Count > 0)
@@ -217,6 +217,8 @@ namespace MemberManager
         {
             if (re.Succeed == false)
             {
+                //自动登录失败后由会员手动登录，用所选的帐号
+                isAutoLogin = false;
                 //提示错误
                 MessageBox.Show(string.Format("登录失败，原因是：{0}", re.Message));
                 if (OnLoginFailded != null)

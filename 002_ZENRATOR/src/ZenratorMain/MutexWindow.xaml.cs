@@ -29,6 +29,7 @@ namespace ZenratorMain
 
         void timer_Tick(object sender, EventArgs e)
         {
+            timer.Stop();
             this.Close();
         }
 

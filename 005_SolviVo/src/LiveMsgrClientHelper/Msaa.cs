@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;   //Missing
 using System.Windows;
 using ALRITRA.Common.Win;
@@ -71,6 +72,8 @@ namespace LiveMsgrClientHelper
             var ss = new Guid(0x618736E0, 0x3C3D, 0x11CF, 0x81, 0xC, 0, 0xAA, 0, 0x38, 0x9B, 0x71);
             IAccessible app = null;
             int hr = AccessibleObjectFromWindow(hqme, OBJID_CLIENT, ref ss, ref app);
+            if (hr != 0)
+                return;
             // The walk starts from the parent of the client-area object, so the client object and
             // its siblings are all searched.
             app = (IAccessible)app.accParent;
@@ -152,9 +155,8 @@ namespace LiveMsgrClientHelper
             //获取所有的accessibleChildren                    
             AccessibleChildren(IACurrent, 0, ic, vars, out obtained);
             string str = null;
-            // Every element is cast to IAccessible. An entry that is a plain child ID or null
-            // cannot be cast.
-            foreach (IAccessible child in vars)
+            // Entries that are plain child IDs or null are skipped.
+            foreach (IAccessible child in vars.OfType<IAccessible>())
             {
                 //获取controls的可访问对象
                 try

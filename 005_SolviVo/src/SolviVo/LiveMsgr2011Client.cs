@@ -486,7 +486,8 @@ namespace SolviVo
             IAccessible msaa = null;
             // Takes the client object of the WLXDUI child, then walks up to its parent so the
             // search covers the whole window tree.
-            LiveMsgrClientHelper.Msaa.AccessibleObjectFromWindow(childPtr, (int)Msaa.ObjId.OBJID_CLIENT, ref dd, ref msaa);
+            if (LiveMsgrClientHelper.Msaa.AccessibleObjectFromWindow(childPtr, (int)Msaa.ObjId.OBJID_CLIENT, ref dd, ref msaa) != 0)
+                return;
 
             msaa = (IAccessible)msaa.accParent;
             LiveMsgrClientHelper.Msaa.EnumeAccessibleChildObjects(msaa, child => EnumeTabsWindowAccessibleObjectsCallback(child, msg));
@@ -528,7 +529,8 @@ namespace SolviVo
 
             var dd = new Guid("618736e0-3c3d-11cf-810c-00aa00389b71");
             IAccessible msaa = null;
-            LiveMsgrClientHelper.Msaa.AccessibleObjectFromWindow(childPtr, (int)Msaa.ObjId.OBJID_CLIENT, ref dd, ref msaa);
+            if (LiveMsgrClientHelper.Msaa.AccessibleObjectFromWindow(childPtr, (int)Msaa.ObjId.OBJID_CLIENT, ref dd, ref msaa) != 0)
+                return;
 
             msaa = (IAccessible)msaa.accParent;
             LiveMsgrClientHelper.Msaa.EnumeAccessibleChildObjects(msaa, child => EnumeSingleWindowAccessibleObjectsCallback(child, msg));
