@@ -7,7 +7,7 @@ using Xunit;
 namespace ZENRATOR.Tests
 {
     /// <summary>
-    /// KnowledgeBase.DataHelper, FlatfromConfig.Current and Platform.AppDataFolder are static: the tests that set them share one collection, so they never run at once.
+    /// KnowledgeBase.DataHelper, PlatformConfig.Current and Platform.AppDataFolder are static: the tests that set them share one collection, so they never run at once.
     /// </summary>
     [Collection("Static state")]
     public class KnowledgeBaseTests
@@ -68,11 +68,11 @@ namespace ZENRATOR.Tests
             knowledge.QuikeFlag = 1;
             DataHelper.SaveKnowledge(knowledge);
             Assert.Single(DataHelper.GetKnowledgeByCatalogId(catId));
-            Assert.Single(DataHelper.GetQuikeKnowledgeList());
+            Assert.Single(DataHelper.GetQuickKnowledgeList());
 
             DataHelper.KnowledgeToRecovery(knowledge);
             Assert.Empty(DataHelper.GetKnowledgeByCatalogId(catId));
-            Assert.Empty(DataHelper.GetQuikeKnowledgeList());
+            Assert.Empty(DataHelper.GetQuickKnowledgeList());
             Assert.Equal("你好", Assert.Single(DataHelper.GetDeleteKnowledgeList()).Title);
 
             DataHelper.KnowledgeToBackCatalog(knowledge);

@@ -40,7 +40,7 @@ namespace ZENRATOR.Tests
         [Fact]
         public void RegisteredAccountLogsInOnlyWithItsPassword()
         {
-            FlatfromConfig.Current.ServerUrl = StandIn.Start();
+            PlatformConfig.Current.ServerUrl = StandIn.Start();
 
             Result registered = Context.Register("a@x.cn", "小明", "e10adc3949ba59abbe56e057f20f883e");
             Assert.True(registered.Succeed);
@@ -63,7 +63,7 @@ namespace ZENRATOR.Tests
         [Fact]
         public void LoginWhereNothingListensCallsBackOnAWorkerThreadWithAMessage()
         {
-            FlatfromConfig.Current.ServerUrl = string.Format("http://127.0.0.1:{0}/", StandIn.FreePort());
+            PlatformConfig.Current.ServerUrl = string.Format("http://127.0.0.1:{0}/", StandIn.FreePort());
             Result result = null;
             int callbackThread = 0;
             ManualResetEvent done = new ManualResetEvent(false);

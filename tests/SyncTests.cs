@@ -35,7 +35,7 @@ namespace ZENRATOR.Tests
         [Fact]
         public void ANewMachineGetsTheCatalogsAndKnowledgeThatWentUp()
         {
-            FlatfromConfig.Current.ServerUrl = StandIn.Start();
+            PlatformConfig.Current.ServerUrl = StandIn.Start();
             NewDataBase();
             KnowledgeCatalog catalog = DataHelper.CreateUserKnowledgeCatalog();
             catalog.Name = "售后";
@@ -55,14 +55,14 @@ namespace ZENRATOR.Tests
                 Assert.Equal(knowledge.Id, back.Id);
                 Assert.Equal("您好！", back.Content);
                 Assert.Equal(knowledge.WriteTime, back.WriteTime);
-                Assert.Equal("nh", DataHelper.GetQuikeKnowledgeList().Single().TitlePinYinFirst);
+                Assert.Equal("nh", DataHelper.GetQuickKnowledgeList().Single().TitlePinYinFirst);
             }
         }
 
         [Fact]
         public void TheFirstSyncSendsTheDefaultCatalogUpAndKeepsIt()
         {
-            FlatfromConfig.Current.ServerUrl = StandIn.Start();
+            PlatformConfig.Current.ServerUrl = StandIn.Start();
             NewDataBase();
             Assert.Equal(SyncAction.Upload, Sync());
             Assert.Equal("默认分类", DataHelper.DefaultCatalog.Name);
@@ -71,7 +71,7 @@ namespace ZENRATOR.Tests
         [Fact]
         public void WithNoServerTheCallbackSaysTheSyncFailed()
         {
-            FlatfromConfig.Current.ServerUrl = string.Format("http://127.0.0.1:{0}/", StandIn.FreePort());
+            PlatformConfig.Current.ServerUrl = string.Format("http://127.0.0.1:{0}/", StandIn.FreePort());
             NewDataBase();
             Assert.Equal(SyncAction.Failed, Sync());
         }

@@ -180,7 +180,7 @@ namespace KnowledgeBase
             return DataBase.Query<Knowledge>("SELECT * FROM Knowledge WHERE CatId = @CatId AND IsDelete = 0 ORDER BY Id", where);
         }
 
-        public static List<Knowledge> GetQuikeKnowledgeList()
+        public static List<Knowledge> GetQuickKnowledgeList()
         {
             return DataBase.Query<Knowledge>("SELECT * FROM Knowledge WHERE MemberId = @MemberId AND QuikeFlag = 1 AND IsDelete = 0 ORDER BY Id", MemberWhere());
         }

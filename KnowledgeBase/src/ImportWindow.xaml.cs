@@ -86,7 +86,7 @@ namespace KnowledgeBase
             }
             int nameIndex = ZENRATOR.Helper.ExcelHelper.GetColumnIndex(table, "问题");
             int descIndex = ZENRATOR.Helper.ExcelHelper.GetColumnIndex(table, "答案");
-            int iconIndex = ZENRATOR.Helper.ExcelHelper.GetColumnIndex(table, "分类");
+            int catalogIndex = ZENRATOR.Helper.ExcelHelper.GetColumnIndex(table, "分类");
 
             int rowCount = rows.Count;
             if (rowCount == 0)
@@ -107,7 +107,7 @@ namespace KnowledgeBase
             {
                 string title = rows[i][nameIndex].ToString().Trim();
                 string detailed = rows[i][descIndex].ToString().Trim();
-                string catalogName = rows[i][iconIndex].ToString().Trim();
+                string catalogName = rows[i][catalogIndex].ToString().Trim();
 
 
                 KnowledgeCatalog catalog = GetAndCreateCatalog(catalogs, catalogName);

@@ -18,11 +18,11 @@ namespace KnowledgeBase
         {
             this.Name = "知识库";
             this.container = container;
-            container.OnPloatfromStartCompleted += new PlatfromContext.PloatfromStartedHandler(container_OnPloatfromStartCompleted);
+            container.OnPlatformStartCompleted += new PlatformContext.PlatformStartedHandler(container_OnPlatformStartCompleted);
             return true;
         }
 
-        private void container_OnPloatfromStartCompleted(object sender)
+        private void container_OnPlatformStartCompleted(object sender)
         {
             DataHelper.DataBase = container.DataHelper;
             DataHelper.MemberId = container.CurrentMember == null ? 0 : container.CurrentMember.Id;
@@ -37,17 +37,17 @@ namespace KnowledgeBase
             menuItem.Click += new RoutedEventHandler(menuItem_Click);
             container.TrayMenuItems.Add(menuItem);
 
-            container.OnQuikeSearch += new ZENRATOR.EventHandlers.PlatfromEventHandler.QuikeSearchHandler(container_OnQuikeSearch);
+            container.OnQuickSearch += new ZENRATOR.EventHandlers.PlatformEventHandler.QuickSearchHandler(container_OnQuickSearch);
         }
 
         private void menuItem_Click(object sender, RoutedEventArgs e)
         {
-            KnowledgeBaseWindow win = WindowHelper.GetKnowledgeBaseWinodw();
+            KnowledgeBaseWindow win = WindowHelper.GetKnowledgeBaseWindow();
             win.Show();
             win.Activate();
         }
 
-        private void container_OnQuikeSearch(string keyword, ref IList<ISearchHintData> returnList)
+        private void container_OnQuickSearch(string keyword, ref IList<ISearchHintData> returnList)
         {
             foreach (Knowledge knowledge in DataHelper.SearchKnow(keyword))
             {

@@ -132,12 +132,12 @@ namespace KnowledgeBase
             quickInput.Key = "Quike";
             list.Insert(0, quickInput);
 
-            Model.KnowledgeCatalog recoveryCatlog = new Model.KnowledgeCatalog();
-            recoveryCatlog.Name = "回收站";
-            recoveryCatlog.IsLocked = 1;
-            recoveryCatlog.CatalogType = 1;
-            recoveryCatlog.Key = "Recovery";
-            list.Add(recoveryCatlog);
+            Model.KnowledgeCatalog recoveryCatalog = new Model.KnowledgeCatalog();
+            recoveryCatalog.Name = "回收站";
+            recoveryCatalog.IsLocked = 1;
+            recoveryCatalog.CatalogType = 1;
+            recoveryCatalog.Key = "Recovery";
+            list.Add(recoveryCatalog);
 
             return list;
         }

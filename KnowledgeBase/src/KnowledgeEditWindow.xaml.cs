@@ -12,7 +12,7 @@ namespace KnowledgeBase
     /// </summary>
     public partial class KnowledgeEditWindow
     {
-        public delegate void SaveClickHandler(object  sender, Knowledge catalog);
+        public delegate void SaveClickHandler(object  sender, Knowledge knowledge);
         public event SaveClickHandler OnSaveClick;
 
         public delegate void AddCatalogHandler(object sender, KnowledgeCatalog catalog);
@@ -34,7 +34,7 @@ namespace KnowledgeBase
                 CatalogId = knowledge.CatId;
                 textBoxTitle.Text = knowledge.Title;
                 textBoxContent.Text = knowledge.Content;
-                checkBoxIsAddQuike.IsChecked = knowledge.QuikeFlag == 1;
+                checkBoxIsAddQuick.IsChecked = knowledge.QuikeFlag == 1;
             }
         }
 
@@ -91,7 +91,7 @@ namespace KnowledgeBase
 
             // IsChecked is a nullable bool; Convert.ToBoolean maps null to false, so an
             // indeterminate box stores 0.
-            knowledge.QuikeFlag = Convert.ToBoolean(checkBoxIsAddQuike.IsChecked) ? 1 : 0;
+            knowledge.QuikeFlag = Convert.ToBoolean(checkBoxIsAddQuick.IsChecked) ? 1 : 0;
             knowledge.CatId = Convert.ToInt32(comboBoxCatalog.SelectedValue);
             knowledge.Title = textBoxTitle.Text;
             // The pinyin form has its spaces removed, so search can match the run-together

@@ -41,7 +41,7 @@ namespace KnowledgeBase
             set { _isEditMode = value; }
         }
 
-        public bool IsHindeSendAndPasteButton { get; set; }
+        public bool IsHideSendAndPasteButton { get; set; }
 
         public KnowledgeCatalog CurrentCatalog
         {
@@ -104,9 +104,9 @@ namespace KnowledgeBase
         {
             get {
 
-                // Hiding send and paste through IsHindeSendAndPasteButton wins over the client
+                // Hiding send and paste through IsHideSendAndPasteButton wins over the client
                 // helper's own flags.
-                if (this.IsHindeSendAndPasteButton)
+                if (this.IsHideSendAndPasteButton)
                     return false;
 
                 if(CurrentClientHelper == null)
@@ -120,7 +120,7 @@ namespace KnowledgeBase
         {
             get
             {
-                if (this.IsHindeSendAndPasteButton)
+                if (this.IsHideSendAndPasteButton)
                     return false;
 
                 if(CurrentClientHelper == null)
@@ -215,7 +215,7 @@ namespace KnowledgeBase
             editWin.ShowDialog();
         }
 
-        private void edit_OnSaveClick(object sender, Knowledge catalog)
+        private void edit_OnSaveClick(object sender, Knowledge knowledge)
         {
             // After a save the whole view is rebuilt from the last config, which repeats the
             // catalog load or the search with its keyword and range.
@@ -339,7 +339,7 @@ namespace KnowledgeBase
                     // templated by the refresh in CurrentKnowledgeDatas; that is why the mode is
                     // set before the data.
                     this.IsRecycleMode = false;
-                    this.CurrentKnowledgeDatas = DataHelper.GetQuikeKnowledgeList();
+                    this.CurrentKnowledgeDatas = DataHelper.GetQuickKnowledgeList();
                     break;
                 case "Recovery":
                     this.IsRecycleMode = true;

@@ -39,7 +39,7 @@ namespace KnowledgeBase
         /// </summary>
         void knowledgeCatalogList1_OnCatalogEditClick(object sender, KnowledgeBase.Model.KnowledgeCatalog catalog)
         {
-            KnowledgeBaseWindow win = WindowHelper.GetKnowledgeBaseWinodw();
+            KnowledgeBaseWindow win = WindowHelper.GetKnowledgeBaseWindow();
 
             win.Topmost = true;
             win.Show();

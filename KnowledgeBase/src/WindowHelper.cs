@@ -11,7 +11,7 @@ namespace KnowledgeBase
     /// </summary>
     public class WindowHelper
     {
-        private static string WIN_KNOWLEDGEBASEWINDOW = "KnowledgeBaseWinodw";
+        private static string WIN_KNOWLEDGEBASEWINDOW = "KnowledgeBaseWindow";
 
         private static Dictionary<string, Window> windowList=new Dictionary<string, Window>();
 
@@ -19,7 +19,7 @@ namespace KnowledgeBase
         /// Returns the open knowledge base window, creating and registering it on first use or
         /// after it was closed.
         /// </summary>
-        public static KnowledgeBaseWindow GetKnowledgeBaseWinodw()
+        public static KnowledgeBaseWindow GetKnowledgeBaseWindow()
         {
             if (windowList.ContainsKey(WIN_KNOWLEDGEBASEWINDOW) == false)
             {

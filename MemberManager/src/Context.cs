@@ -74,7 +74,7 @@ namespace MemberManager
             try
             {
                 JObject reply = (JObject)JsonHelper.DeserializeObject(WebContext.CurrentContext.Send(
-                    FlatfromConfig.Current.ServerUrl + path, "POST", "application/x-www-form-urlencoded", form));
+                    PlatformConfig.Current.ServerUrl + path, "POST", "application/x-www-form-urlencoded", form));
                 result.Succeed = (bool)reply["Succeed"];
                 result.Message = JsonHelper.GetString(reply, "Message", "");
                 if (result.Succeed)

@@ -34,7 +34,7 @@ namespace MemberManager
         public event MemberEventHandler.MemberLoginedHandler OnLogined;
 
         //登录失败
-        public event MemberEventHandler.MemberLoginFaildedHandler OnLoginFailded;
+        public event MemberEventHandler.MemberLoginFailedHandler OnLoginFailed;
 
         #endregion
 
@@ -65,7 +65,7 @@ namespace MemberManager
         //加载登录账户的历史信息
         private void Init()
         {
-            this.Title = string.Format("{0}登录", FlatfromConfig.Current.Name);
+            this.Title = string.Format("{0}登录", PlatformConfig.Current.Name);
             _accountDefaultText = "请输入您的帐号";
             // 自动登录失败后窗口显示时会再次 Init，先取下以免一次回车登录两次
             textBoxPassword.KeyDown -= new KeyEventHandler(textBoxPassword_KeyDown);
@@ -221,9 +221,9 @@ namespace MemberManager
                 isAutoLogin = false;
                 //提示错误
                 MessageBox.Show(string.Format("登录失败，原因是：{0}", re.Message));
-                if (OnLoginFailded != null)
+                if (OnLoginFailed != null)
                 {
-                    OnLoginFailded(this,loginData.Account);
+                    OnLoginFailed(this,loginData.Account);
                 }
                 return;
             }
@@ -273,7 +273,7 @@ namespace MemberManager
         private void lableBtnForgetPwd_Click(object sender, MouseButtonEventArgs e)
         {
             // 找回密码由登录服务器处理，在默认浏览器中打开它的页面
-            System.Diagnostics.Process.Start(FlatfromConfig.Current.ServerUrl + "member/forgetpwd?account="
+            System.Diagnostics.Process.Start(PlatformConfig.Current.ServerUrl + "member/forgetpwd?account="
                 + Uri.EscapeDataString(comboBoxAccount.Text));
         }
         #endregion

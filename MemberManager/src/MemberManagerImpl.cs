@@ -33,7 +33,7 @@ namespace MemberManager
         {
             MemberLoginWindow window = new MemberLoginWindow();
             window.OnLogined += new MemberEventHandler.MemberLoginedHandler(window_OnLogined);
-            window.OnLoginFailded += new MemberEventHandler.MemberLoginFaildedHandler(window_OnLoginFailded);
+            window.OnLoginFailed += new MemberEventHandler.MemberLoginFailedHandler(window_OnLoginFailed);
             window.Show();
             return window;
         }
@@ -45,7 +45,7 @@ namespace MemberManager
             return window;
         }
 
-        public void DoUserSettingChangedEvnet(IMember currentMember)
+        public void DoUserSettingChangedEvent(IMember currentMember)
         {
             if (OnUserSettingChanged != null)
             {
@@ -65,7 +65,7 @@ namespace MemberManager
         /// <summary>
         /// 登录失败（在登录的工作线程上）时显示登录窗口，让会员手动登录：Window.Show，而非自动登录时隐藏窗口的 Show
         /// </summary>
-        private void window_OnLoginFailded(object sender, string account)
+        private void window_OnLoginFailed(object sender, string account)
         {
             Window window = (Window)sender;
             window.Dispatcher.BeginInvoke(new Action(window.Show));

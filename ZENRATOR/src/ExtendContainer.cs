@@ -6,7 +6,7 @@ namespace ZENRATOR
     /// <summary>
     /// 平台与各插件共享的容器：平台的 Context 就是它，插件在 Load/LoadAfter 中拿到它
     /// </summary>
-    public class ExtendContainer : PlatfromContext
+    public class ExtendContainer : PlatformContext
     {
         private static ExtendContainer current;
         /// <summary>

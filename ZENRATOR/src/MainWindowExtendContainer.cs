@@ -7,13 +7,13 @@ namespace ZENRATOR
     /// </summary>
     public class MainWindowExtendContainer
     {
-        private PlatfromContext context;
+        private PlatformContext context;
 
         /// <summary>
         /// Ծեռպբերգում է MainWindowExtendContainerʼի օբյեկտը
         /// </summary>
         /// <param name="context">Context objectը</param>
-        public MainWindowExtendContainer(PlatfromContext context)
+        public MainWindowExtendContainer(PlatformContext context)
         {
             this.context = context;
         }

@@ -69,7 +69,7 @@ namespace ZENRATOR
 
             LoadPlugins();
 
-            foreach (KeyValuePair<string, string> page in FlatfromConfig.Current.ContentPages)
+            foreach (KeyValuePair<string, string> page in PlatformConfig.Current.ContentPages)
             {
                 WebBrowserTabItem item = new WebBrowserTabItem();
                 item.Title = page.Key;
@@ -210,8 +210,8 @@ namespace ZENRATOR
         private void CheckUpdate()
         {
             VerCheck verCheck = new VerCheck();
-            verCheck.UpdatePath = FlatfromConfig.Current.UpdateUrl;
-            verCheck.LocalVer = FlatfromConfig.Current.Version;
+            verCheck.UpdatePath = PlatformConfig.Current.UpdateUrl;
+            verCheck.LocalVer = PlatformConfig.Current.Version;
             if (verCheck.CheckIsNeedUpdate())
             {
                 verCheck.SaveVerFile();

@@ -1,7 +1,7 @@
 namespace ZENRATOR
 {
     /// <summary>
-    /// 用户数据读取工具，由 PlatfromContext.GetUserDataHelper 创建
+    /// 用户数据读取工具，由 PlatformContext.GetUserDataHelper 创建
     /// </summary>
     public class UserDataHelper
     {

@@ -65,13 +65,13 @@ namespace LiveMsgrClientHelper
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void test(IntPtr imWindowHwnd)
         {
-            //获得对话输入框：hqme 
-            IntPtr hqme = Win32.FindWindowEx(imWindowHwnd, IntPtr.Zero, "WLXDUI", null);
+            //获得对话输入框
+            IntPtr childPtr = Win32.FindWindowEx(imWindowHwnd, IntPtr.Zero, "WLXDUI", null);
             // This value is passed by ref as the interface identifier for
             // AccessibleObjectFromWindow.
-            var ss = new Guid(0x618736E0, 0x3C3D, 0x11CF, 0x81, 0xC, 0, 0xAA, 0, 0x38, 0x9B, 0x71);
+            var iid = new Guid(0x618736E0, 0x3C3D, 0x11CF, 0x81, 0xC, 0, 0xAA, 0, 0x38, 0x9B, 0x71);
             IAccessible app = null;
-            int hr = AccessibleObjectFromWindow(hqme, OBJID_CLIENT, ref ss, ref app);
+            int hr = AccessibleObjectFromWindow(childPtr, OBJID_CLIENT, ref iid, ref app);
             if (hr != 0)
                 return;
             // The walk starts from the parent of the client-area object, so the client object and
@@ -102,8 +102,8 @@ namespace LiveMsgrClientHelper
             {
                 return true;
             }
-            int ii = child.accChildCount;
-            if (ii > 0)
+            int childCount = child.accChildCount;
+            if (childCount > 0)
             {
                 // The result of the nested walk is not returned, so a match found deeper does not
                 // stop the callers' loops. This method returns false in that case.
@@ -126,19 +126,19 @@ namespace LiveMsgrClientHelper
             object[] vars = new object[childCount];
             int obtained;
             AccessibleChildren(iAccessible, CHILDID_SELF, childCount, vars, out obtained);
-            foreach (object var in vars)
+            foreach (object item in vars)
             {
                 // AccessibleChildren can return simple elements as plain child IDs rather than
                 // objects. Those entries, and any unfilled null slots past the obtained count,
                 // fail this check and are skipped.
-                if (var is IAccessible)
+                if (item is IAccessible)
                 {
-                    var child = (IAccessible)var;
+                    var child = (IAccessible)item;
                     // A true result stops only this level. Siblings still in this array are not
                     // visited.
-                    bool isFund = enumeAccessibleObjectsCallback.Invoke(child);
+                    bool isFound = enumeAccessibleObjectsCallback.Invoke(child);
                     //如果回调函数返回true表示已经完成任务，可以结束遍历
-                    if (isFund)
+                    if (isFound)
                     {
                         return;
                     }
@@ -149,11 +149,11 @@ namespace LiveMsgrClientHelper
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static IAccessible FindAccessibleObjectsByName(IAccessible IACurrent, string name)
         {
-            int ic = IACurrent.accChildCount;
-            object[] vars = new object[ic];
+            int childCount = IACurrent.accChildCount;
+            object[] vars = new object[childCount];
             int obtained;
             //获取所有的accessibleChildren                    
-            AccessibleChildren(IACurrent, 0, ic, vars, out obtained);
+            AccessibleChildren(IACurrent, 0, childCount, vars, out obtained);
             string str = null;
             // Entries that are plain child IDs or null are skipped.
             foreach (IAccessible child in vars.OfType<IAccessible>())

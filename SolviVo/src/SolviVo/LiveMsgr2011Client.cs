@@ -75,8 +75,8 @@ namespace SolviVo
                 do
                 {
                     comparand = handler;
-                    ChatWindowForegroundHandler handler3 = (ChatWindowForegroundHandler)Delegate.Combine(comparand, value);
-                    handler = Interlocked.CompareExchange(ref onChatWindowForeground, handler3, comparand);
+                    ChatWindowForegroundHandler updated = (ChatWindowForegroundHandler)Delegate.Combine(comparand, value);
+                    handler = Interlocked.CompareExchange(ref onChatWindowForeground, updated, comparand);
                 }
                 while (handler != comparand);
             }
@@ -87,8 +87,8 @@ namespace SolviVo
                 do
                 {
                     comparand = handler;
-                    ChatWindowForegroundHandler handler3 = (ChatWindowForegroundHandler)Delegate.Remove(comparand, value);
-                    handler = Interlocked.CompareExchange(ref onChatWindowForeground, handler3, comparand);
+                    ChatWindowForegroundHandler updated = (ChatWindowForegroundHandler)Delegate.Remove(comparand, value);
+                    handler = Interlocked.CompareExchange(ref onChatWindowForeground, updated, comparand);
                 }
                 while (handler != comparand);
             }
@@ -106,8 +106,8 @@ namespace SolviVo
                 do
                 {
                     comparand = handler;
-                    ChatWindowClosedHandler handler3 = (ChatWindowClosedHandler)Delegate.Combine(comparand, value);
-                    handler = Interlocked.CompareExchange(ref onChatWindowUnForeground, handler3, comparand);
+                    ChatWindowClosedHandler updated = (ChatWindowClosedHandler)Delegate.Combine(comparand, value);
+                    handler = Interlocked.CompareExchange(ref onChatWindowUnForeground, updated, comparand);
                 }
                 while (handler != comparand);
             }
@@ -118,8 +118,8 @@ namespace SolviVo
                 do
                 {
                     comparand = handler;
-                    ChatWindowClosedHandler handler3 = (ChatWindowClosedHandler)Delegate.Remove(comparand, value);
-                    handler = Interlocked.CompareExchange(ref onChatWindowUnForeground, handler3, comparand);
+                    ChatWindowClosedHandler updated = (ChatWindowClosedHandler)Delegate.Remove(comparand, value);
+                    handler = Interlocked.CompareExchange(ref onChatWindowUnForeground, updated, comparand);
                 }
                 while (handler != comparand);
             }
@@ -137,8 +137,8 @@ namespace SolviVo
                 do
                 {
                     comparand = handler;
-                    ChatWindowRectChangedHandler handler3 = (ChatWindowRectChangedHandler)Delegate.Combine(comparand, value);
-                    handler = Interlocked.CompareExchange(ref onChatWindowRectChanged, handler3, comparand);
+                    ChatWindowRectChangedHandler updated = (ChatWindowRectChangedHandler)Delegate.Combine(comparand, value);
+                    handler = Interlocked.CompareExchange(ref onChatWindowRectChanged, updated, comparand);
                 }
                 while (handler != comparand);
             }
@@ -149,8 +149,8 @@ namespace SolviVo
                 do
                 {
                     comparand = handler;
-                    ChatWindowRectChangedHandler handler3 = (ChatWindowRectChangedHandler)Delegate.Remove(comparand, value);
-                    handler = Interlocked.CompareExchange(ref onChatWindowRectChanged, handler3, comparand);
+                    ChatWindowRectChangedHandler updated = (ChatWindowRectChangedHandler)Delegate.Remove(comparand, value);
+                    handler = Interlocked.CompareExchange(ref onChatWindowRectChanged, updated, comparand);
                 }
                 while (handler != comparand);
             }
@@ -482,11 +482,11 @@ namespace SolviVo
         private void PasteMessageTabsWindow(IntPtr hwnd, string msg)
         {
             IntPtr childPtr = Win32.FindWindowEx(hwnd, IntPtr.Zero, "WLXDUI", 0);
-            var dd = new Guid("618736e0-3c3d-11cf-810c-00aa00389b71");
+            var iid = new Guid("618736e0-3c3d-11cf-810c-00aa00389b71");
             IAccessible msaa = null;
             // Takes the client object of the WLXDUI child, then walks up to its parent so the
             // search covers the whole window tree.
-            if (LiveMsgrClientHelper.Msaa.AccessibleObjectFromWindow(childPtr, (int)Msaa.ObjId.OBJID_CLIENT, ref dd, ref msaa) != 0)
+            if (LiveMsgrClientHelper.Msaa.AccessibleObjectFromWindow(childPtr, (int)Msaa.ObjId.OBJID_CLIENT, ref iid, ref msaa) != 0)
                 return;
 
             msaa = (IAccessible)msaa.accParent;
@@ -527,9 +527,9 @@ namespace SolviVo
         {
             IntPtr childPtr = Win32.FindWindowEx(winHwnd, IntPtr.Zero, "WLXDUI", 0);
 
-            var dd = new Guid("618736e0-3c3d-11cf-810c-00aa00389b71");
+            var iid = new Guid("618736e0-3c3d-11cf-810c-00aa00389b71");
             IAccessible msaa = null;
-            if (LiveMsgrClientHelper.Msaa.AccessibleObjectFromWindow(childPtr, (int)Msaa.ObjId.OBJID_CLIENT, ref dd, ref msaa) != 0)
+            if (LiveMsgrClientHelper.Msaa.AccessibleObjectFromWindow(childPtr, (int)Msaa.ObjId.OBJID_CLIENT, ref iid, ref msaa) != 0)
                 return;
 
             msaa = (IAccessible)msaa.accParent;
@@ -585,13 +585,13 @@ namespace SolviVo
 
         public void SendMsg(string wintitle, string cont)
         {
-            IntPtr handl = new IntPtr(0);
+            IntPtr hwnd = new IntPtr(0);
             try
             {
-                handl = Win32.FindWindow("StandardWindow", wintitle);
-                if (!handl.Equals(IntPtr.Zero))
+                hwnd = Win32.FindWindow("StandardWindow", wintitle);
+                if (!hwnd.Equals(IntPtr.Zero))
                 {
-                    IntPtr msgSendHandle = Win32.FindWindow2(handl, IntPtr.Zero, "RichEditComponent", null);
+                    IntPtr msgSendHandle = Win32.FindWindow2(hwnd, IntPtr.Zero, "RichEditComponent", null);
                     if (!msgSendHandle.Equals(IntPtr.Zero))
                     {
                         System.Windows.Clipboard.SetData(System.Windows.DataFormats.Text, cont);

@@ -72,7 +72,7 @@ namespace ZENRATOR.DataBase
 
         private static string Url(string tableName, int memberId)
         {
-            return string.Format("{0}sync/{1}?member={2}", FlatfromConfig.Current.ServerUrl, tableName, memberId);
+            return string.Format("{0}sync/{1}?member={2}", PlatformConfig.Current.ServerUrl, tableName, memberId);
         }
     }
 }

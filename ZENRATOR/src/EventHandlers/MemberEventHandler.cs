@@ -6,7 +6,7 @@ namespace ZENRATOR.EventHandlers
     {
         public delegate void MemberLoginedHandler(IMember member);
 
-        public delegate void MemberLoginFaildedHandler(object sender, string account);
+        public delegate void MemberLoginFailedHandler(object sender, string account);
 
         public delegate void MemberLoginOutHandler(IMember member);
 

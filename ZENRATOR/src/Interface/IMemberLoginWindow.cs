@@ -3,7 +3,7 @@ using ZENRATOR.EventHandlers;
 namespace ZENRATOR.Interface
 {
     /// <summary>
-    /// Login window contract. It raises OnLogined on success and OnLoginFailded on failure, and
+    /// Login window contract. It raises OnLogined on success and OnLoginFailed on failure, and
     /// exposes no methods.
     /// </summary>
     public interface IMemberLoginWindow
@@ -19,7 +19,7 @@ namespace ZENRATOR.Interface
         /// <summary>
         /// 用户登陆失败的事件
         /// </summary>
-        event MemberEventHandler.MemberLoginFaildedHandler OnLoginFailded;
+        event MemberEventHandler.MemberLoginFailedHandler OnLoginFailed;
 
         #endregion
     }

@@ -7,7 +7,7 @@ namespace ZENRATOR.Interface
     /// <summary>
     /// Member session contract. The Open methods return the Window so the caller decides how to
     /// show it. CurrentMember holds the logged-in member. Settings listeners are only notified when
-    /// DoUserSettingChangedEvnet is called, because changing IMember alone raises nothing.
+    /// DoUserSettingChangedEvent is called, because changing IMember alone raises nothing.
     /// </summary>
     public interface IMemberManager
     {
@@ -62,7 +62,7 @@ namespace ZENRATOR.Interface
         /// <summary>
         /// 触发用户设置更改的事件
         /// </summary>
-        void DoUserSettingChangedEvnet(IMember currentMember);
+        void DoUserSettingChangedEvent(IMember currentMember);
 
     }
 

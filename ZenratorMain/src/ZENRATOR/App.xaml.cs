@@ -100,7 +100,7 @@ namespace ZENRATOR
             // raises no new error.
             try
             {
-                WebContext.CurrentContext.Send(FlatfromConfig.Current.ServerUrl + "feedback", "POST", "application/json;charset=utf-8",
+                WebContext.CurrentContext.Send(PlatformConfig.Current.ServerUrl + "feedback", "POST", "application/json;charset=utf-8",
                     JsonHelper.SerializeObject(new { Exception = exception.ToString(), Tracker = tracker }));
             }
             catch (Exception ex)

@@ -51,7 +51,7 @@ namespace ZENRATOR.Main
         {
             if (OnSendFeedback != null)
             {
-                OnSendFeedback(this, exception, new Tracker { Version = FlatfromConfig.Current.Version, Time = DateTime.Now });
+                OnSendFeedback(this, exception, new Tracker { Version = PlatformConfig.Current.Version, Time = DateTime.Now });
             }
             Close();
         }

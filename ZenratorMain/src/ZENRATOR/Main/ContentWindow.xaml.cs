@@ -69,15 +69,15 @@ namespace ZENRATOR.Main
 
         void item_Loaded(object sender, RoutedEventArgs e)
         {
-            var item =(TabItem)sender;
-            var tabitem = (TabPageItem) item.Tag;
+            var tabitem =(TabItem)sender;
+            var item = (TabPageItem) tabitem.Tag;
             // Only web tabs get content; other TabPageItem kinds stay empty.
-            if (tabitem is WebBrowserTabItem)
+            if (item is WebBrowserTabItem)
             {
-                WebBrowserTabItem webtabItem = (WebBrowserTabItem)tabitem;
+                WebBrowserTabItem webtabItem = (WebBrowserTabItem)item;
                 
                 var grid = new Grid();
-                item.Content = grid;
+                tabitem.Content = grid;
 
                 var wfWeb = new WpfCtrl.WebBrowserOverlayWF(grid);
                 // Until the tab has loaded, the model item has no browser.

@@ -20,20 +20,20 @@ namespace ZENRATOR
     /// main window extension items and the current client. It also builds the per-user folder,
     /// database and settings paths from the current member.
     /// </summary>
-    public class PlatfromContext
+    public class PlatformContext
     {
         public delegate void ClientHelperChangeHandler(object sender, IClientHelper clientHelper);
-        public delegate void PloatfromStartedHandler(object sender);
+        public delegate void PlatformStartedHandler(object sender);
         public event ClientHelperChangeHandler OnClientHelperChanged;
-        public event EventHandlers.PlatfromEventHandler.QuikeSearchHandler OnQuikeSearch;
-        public event PloatfromStartedHandler OnPloatfromStartCompleted;
+        public event EventHandlers.PlatformEventHandler.QuickSearchHandler OnQuickSearch;
+        public event PlatformStartedHandler OnPlatformStartCompleted;
         public event EventHandlers.ClientEventHandler.ClientHelperChangingHandler OnClientHelperChanging;
 
         /// <summary>
         /// The collections are created here, so the add and remove callers never see null unless a
         /// setter assigns null.
         /// </summary>
-        public PlatfromContext()
+        public PlatformContext()
         {
             _mainWindowExtendItems = new ArrayList();
             _contentTabItems = new List<TabPageItem>();
@@ -48,11 +48,11 @@ namespace ZENRATOR
         /// <summary>
         /// Հարթակի քարթեր
         /// </summary>
-        public FlatfromConfig Config
+        public PlatformConfig Config
         {
             get
             {
-                return FlatfromConfig.Current;
+                return PlatformConfig.Current;
             }
         }
 
@@ -256,8 +256,8 @@ namespace ZENRATOR
         /// <param name="keyword">Բանալի բառը</param>
         public void DoSearch(string keyword, ref IList<ISearchHintData> returnList)
         {
-            if (OnQuikeSearch != null)
-                OnQuikeSearch(keyword, ref returnList);
+            if (OnQuickSearch != null)
+                OnQuickSearch(keyword, ref returnList);
         }
         
         /// <summary>
@@ -274,8 +274,8 @@ namespace ZENRATOR
         /// </summary>
         public void StartCompleted()
         {
-            if (OnPloatfromStartCompleted != null)
-                OnPloatfromStartCompleted(this);
+            if (OnPlatformStartCompleted != null)
+                OnPlatformStartCompleted(this);
         }
 
         #endregion

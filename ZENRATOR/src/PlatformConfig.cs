@@ -6,18 +6,18 @@ namespace ZENRATOR
     /// <summary>
     /// 平台配置，读自程序 App.config 的 appSettings
     /// </summary>
-    public class FlatfromConfig
+    public class PlatformConfig
     {
         private const string CONTENT_PAGE_PREFIX = "ContentPage:";
 
-        private static FlatfromConfig current;
-        public static FlatfromConfig Current
+        private static PlatformConfig current;
+        public static PlatformConfig Current
         {
             get
             {
                 if (current == null)
                 {
-                    current = new FlatfromConfig();
+                    current = new PlatformConfig();
                 }
                 return current;
             }
@@ -48,7 +48,7 @@ namespace ZENRATOR
         /// </summary>
         public IList<KeyValuePair<string, string>> ContentPages { get; set; }
 
-        public FlatfromConfig()
+        public PlatformConfig()
         {
             Name = ConfigurationManager.AppSettings["PlatformName"];
             ServerUrl = ConfigurationManager.AppSettings["ServerUrl"];

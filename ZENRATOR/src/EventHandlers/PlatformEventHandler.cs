@@ -3,11 +3,11 @@ using ZENRATOR.Interface;
 
 namespace ZENRATOR.EventHandlers
 {
-    public class PlatfromEventHandler
+    public class PlatformEventHandler
     {
         /// <summary>
         /// 快速搜索：处理者把找到的提示加入 returnList
         /// </summary>
-        public delegate void QuikeSearchHandler(string keyword, ref IList<ISearchHintData> returnList);
+        public delegate void QuickSearchHandler(string keyword, ref IList<ISearchHintData> returnList);
     }
 }
