@@ -128,14 +128,14 @@ namespace KnowledgeBase
             Model.KnowledgeCatalog quickInput = new Model.KnowledgeCatalog();
             quickInput.Name = "快捷回复";
             quickInput.IsLocked = 1;
-            quickInput.CatalogType = 0;
+            quickInput.CatalogType = (int)Model.KnowledgeCatalog.CatalogTypes.SystemCatalog;
             quickInput.Key = "Quike";
             list.Insert(0, quickInput);
 
             Model.KnowledgeCatalog recoveryCatalog = new Model.KnowledgeCatalog();
             recoveryCatalog.Name = "回收站";
             recoveryCatalog.IsLocked = 1;
-            recoveryCatalog.CatalogType = 1;
+            recoveryCatalog.CatalogType = (int)Model.KnowledgeCatalog.CatalogTypes.Recovery;
             recoveryCatalog.Key = "Recovery";
             list.Add(recoveryCatalog);
 
@@ -281,8 +281,7 @@ namespace KnowledgeBase
             KnowledgeList.KnowledgeViewDataConfig config = new KnowledgeList.KnowledgeViewDataConfig();
             config.ViewType = KnowledgeList.KnowledgeViewDataConfig.ViewTypes.ByCatalog;
 
-            Model.KnowledgeCatalog catalog = (Model.KnowledgeCatalog)(listBoxCatalog.SelectedItem);
-            config.Catalog = catalog;
+            config.Catalog = (Model.KnowledgeCatalog)listBoxCatalog.SelectedItem;
 
             this.knowledgeList1.LoadData(config);
         }
@@ -399,12 +398,9 @@ namespace KnowledgeBase
             DataSet dataSet = new DataSet();
             DataTable tb = new DataTable();
             tb.TableName = "表单助手数据";
-            DataColumn col1 = new DataColumn("问题", typeof(string));
-            DataColumn col2 = new DataColumn("答案", typeof(string));
-            DataColumn col3 = new DataColumn("分类", typeof(string));
-            tb.Columns.Add(col1);
-            tb.Columns.Add(col2);
-            tb.Columns.Add(col3);
+            tb.Columns.Add(new DataColumn("问题", typeof(string)));
+            tb.Columns.Add(new DataColumn("答案", typeof(string)));
+            tb.Columns.Add(new DataColumn("分类", typeof(string)));
 
             foreach(var catalog in catalogList)
             {

@@ -65,8 +65,7 @@ namespace Updater
 
             decimal svrVer;
 
-            bool succ = GetWeb(svrVerURL, out svrVerConfig);
-            if (!succ)
+            if (!GetWeb(svrVerURL, out svrVerConfig))
                 return false;
 
             if (string.IsNullOrEmpty(svrVerConfig)) return false;
@@ -97,10 +96,9 @@ namespace Updater
             svrCfg.Add("AppPath", AppDomain.CurrentDomain.BaseDirectory);
 
 
-            string temp = JsonHelper.SerializeObject(svrCfg);
             string path = string.Format("{0}\\ver.txt", AppDomain.CurrentDomain.BaseDirectory);
 
-            File.WriteAllText(path, temp, Encoding.UTF8);
+            File.WriteAllText(path, JsonHelper.SerializeObject(svrCfg), Encoding.UTF8);
         }
 
         /// <summary>
@@ -118,9 +116,8 @@ namespace Updater
                 using (HttpWebResponse Response = (HttpWebResponse)Req.GetResponse())
                 {
                     Stream stream = Response.GetResponseStream();//获取响应的字符串流 
-                    StreamReader sr = new StreamReader(stream, Encoding.GetEncoding("utf-8")); //创建StreamReader对象
-                    string Rows = sr.ReadToEnd();//从头读到尾
-                    result = Rows;
+                    StreamReader sr = new StreamReader(stream, Encoding.UTF8); //创建StreamReader对象
+                    result = sr.ReadToEnd();//从头读到尾
 
                     sr.Close();
                 }

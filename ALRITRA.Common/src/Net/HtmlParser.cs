@@ -26,12 +26,9 @@ namespace ALRITRA.Common.Net
         public static string StripHtml(string strHtml)
         {
             #region
-            string ret = strHtml;
-
             Regex regexHtml = new Regex("<[^>]+>|]+>");
-            ret = regexHtml.Replace(ret, "");
 
-            return ret;
+            return regexHtml.Replace(strHtml, "");
             #endregion
         }
 
@@ -56,9 +53,7 @@ namespace ALRITRA.Common.Net
 
             for (int i = 0; i <= mc.Count - 1; i++)
             {
-                string innerText = mc[i].Groups[1].ToString();
-
-                al.Add(innerText);
+                al.Add(mc[i].Groups[1].ToString());
             }
 
             return al;

@@ -486,7 +486,7 @@ namespace SolviVo
             IAccessible msaa = null;
             // Takes the client object of the WLXDUI child, then walks up to its parent so the
             // search covers the whole window tree.
-            if (LiveMsgrClientHelper.Msaa.AccessibleObjectFromWindow(childPtr, (int)Msaa.ObjId.OBJID_CLIENT, ref iid, ref msaa) != 0)
+            if (LiveMsgrClientHelper.Msaa.AccessibleObjectFromWindow(childPtr, Msaa.OBJID_CLIENT, ref iid, ref msaa) != 0)
                 return;
 
             msaa = (IAccessible)msaa.accParent;
@@ -529,7 +529,7 @@ namespace SolviVo
 
             var iid = new Guid("618736e0-3c3d-11cf-810c-00aa00389b71");
             IAccessible msaa = null;
-            if (LiveMsgrClientHelper.Msaa.AccessibleObjectFromWindow(childPtr, (int)Msaa.ObjId.OBJID_CLIENT, ref iid, ref msaa) != 0)
+            if (LiveMsgrClientHelper.Msaa.AccessibleObjectFromWindow(childPtr, Msaa.OBJID_CLIENT, ref iid, ref msaa) != 0)
                 return;
 
             msaa = (IAccessible)msaa.accParent;
@@ -552,10 +552,7 @@ namespace SolviVo
             // messenger shows them, so another UI language will not match.
             if (!string.IsNullOrEmpty(name) && name.Equals("输入"))
             {
-                string value = null;
-
-
-                value = accessible.get_accDescription(0);
+                string value = accessible.get_accDescription(0);
                 if (!string.IsNullOrEmpty(value) && value.Equals("在此输入您的消息"))
                 {
 
@@ -585,7 +582,7 @@ namespace SolviVo
 
         public void SendMsg(string wintitle, string cont)
         {
-            IntPtr hwnd = new IntPtr(0);
+            IntPtr hwnd = IntPtr.Zero;
             try
             {
                 hwnd = Win32.FindWindow("StandardWindow", wintitle);
@@ -597,7 +594,7 @@ namespace SolviVo
                         System.Windows.Clipboard.SetData(System.Windows.DataFormats.Text, cont);
                         // Posted asynchronously, so the clipboard may change before the paste
                         // runs; the string argument is not used by WM_PASTE.
-                        Win32.PostMessage(msgSendHandle, 0x0302, (IntPtr)0, "sdfsdfd");
+                        Win32.PostMessage(msgSendHandle, 0x0302, IntPtr.Zero, "sdfsdfd");
                     }
                 }
             }

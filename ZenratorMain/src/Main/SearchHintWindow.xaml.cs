@@ -25,8 +25,7 @@ namespace Main
             {
                 // Handle is IntPtr.Zero until the native window has been created, so read this
                 // only after the window is shown.
-                var v = new WindowInteropHelper(this);
-                return v.Handle;
+                return new WindowInteropHelper(this).Handle;
             }
         }
         public SearchHintWindow()

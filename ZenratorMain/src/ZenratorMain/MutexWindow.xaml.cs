@@ -23,7 +23,7 @@ namespace ZenratorMain
             // the user.
             timer = new DispatcherTimer();
             timer.Tick += new EventHandler(timer_Tick);
-            timer.Interval = new TimeSpan(TimeSpan.FromSeconds(3).Ticks); ;
+            timer.Interval = TimeSpan.FromSeconds(3);
             timer.Start();
         }
 

@@ -23,8 +23,7 @@ namespace ZENRATOR.Main
         {
             get
             {
-                var v = new WindowInteropHelper(this);
-                return v.Handle;
+                return new WindowInteropHelper(this).Handle;
             }
         }
 
